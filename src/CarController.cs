@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public class CarController : MonoBehaviour {
+    // 1 drives backwards, 2 forwards.
+    public int GearMode;
+}
