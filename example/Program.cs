@@ -92,11 +92,10 @@ public static class Program {
     // Each active object with its label's text, texture's alpha or sprite's width.
     static void Show(Transform parent, string indent) {
         foreach (GameObject o in Engine.objects.Where(o => o.transform.parent == parent && o.activeSelf)) {
-            string seen = o.GetComponent<UILabel>() != null ? " \"" + o.GetComponent<UILabel>().text + "\"" : "";
-            if (o.GetComponent<UITexture>() != null)
-                seen = " alpha " + o.GetComponent<UITexture>().color.a;
-            if (o.GetComponent<UISprite>() != null)
-                seen = " width " + o.GetComponent<UISprite>().width;
+            UILabel label = o.GetComponent<UILabel>();
+            UITexture texture = o.GetComponent<UITexture>();
+            UISprite sprite = o.GetComponent<UISprite>();
+            string seen = sprite != null ? " width " + sprite.width : texture != null ? " alpha " + texture.color.a : label != null ? " \"" + label.text + "\"" : "";
             Engine.Print(indent + o.name + seen);
             Show(o.transform, indent + "  ");
         }

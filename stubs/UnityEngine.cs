@@ -199,7 +199,7 @@ namespace UnityEngine {
                 if (behaviour.started && behaviour.gameObject.activeInHierarchy)
                     Send(behaviour, "Update");
             foreach (var entry in routines.ToList())
-                if (entry.wait is WaitForSeconds w ? time >= entry.since + w.seconds : !(entry.wait is AsyncOperation op) || op.isDone) {
+                if (Ready(entry.wait, entry.since)) {
                     routines.Remove(entry);
                     Step(entry.routine);
                 }
@@ -231,6 +231,14 @@ namespace UnityEngine {
                     behaviour.started = true;
                     Send(behaviour, "Start");
                 }
+        }
+
+        // A coroutine goes on after its WaitForSeconds has passed, its AsyncOperation is done, or else the
+        // next frame.
+        static bool Ready(object wait, float since) {
+            if (wait is WaitForSeconds seconds)
+                return time >= since + seconds.seconds;
+            return !(wait is AsyncOperation operation) || operation.isDone;
         }
 
         internal static void Step(IEnumerator routine) {
