@@ -40,12 +40,12 @@ public class menu_script : MonoBehaviour {
         PlayerPrefs.SetInt("currentdayofyear" , System.DateTime.Now.DayOfYear);
         ClickSoundSource = SetUpEngineAudioSource(ClickSound, 0.5F, false);
         TransitionSoundSource = SetUpEngineAudioSource(TransitionSound, 0.5F, false);
+        SetSAVES();
         SetSettingsButtons(1);
         SetSettingsButtons(2);
         SetSettingsButtons(3);
         SettingsMenu.SetActive(false);
         QuitMenu.SetActive(false);
-        SetSAVES();
         // GameObject.Find only returns active objects, so MoneyLabel must be active here or the
         // next line throws.
         GameObject MoneyLabel = GameObject.Find("MoneyLabel");
