@@ -9,7 +9,7 @@ public class LevelTests : GameTest {
     static string End(string how) { return Run("set Save_score." + how + " true", "wait 2"); }
 
     [Fact]
-    public void L1_Start_hides_the_screens_and_resets_the_tally() {
+    public void Start_hides_the_screens_and_resets_the_tally() {
         PlayerPrefs.SetInt("PopOpen", 1);
         Run("load GameLevel");
         foreach (string screen in new[] { "NGUI_GameCompleteScreen", "NGUI_LevelFinishedScreen", "NGUI_LevelFailedScreen", "NGUI_FlashBack", "NGUI_PauseScreen" })
@@ -20,7 +20,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L2_A_completed_level_tallies_saves_and_pays_its_score() {
+    public void A_completed_level_tallies_saves_and_pays_its_score() {
         Run("set Save_score.current_score 200", "set Save_score.TotalStars 3");
         string printed = End("level_comp");
         Assert.True(Shown("NGUI_LevelFinishedScreen") && Shown("HouseAds"));
@@ -51,7 +51,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L3_A_failed_level_shows_its_screen_and_one_ad_and_pays_nothing() {
+    public void A_failed_level_shows_its_screen_and_one_ad_and_pays_nothing() {
         Run("set Save_score.current_score 100", "set Save_score.StarsCollected 1");
         string printed = End("level_failed");
         Assert.True(Shown("NGUI_LevelFailedScreen") && Shown("HouseAds"));
@@ -62,7 +62,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L4_Skip_uses_a_skip_and_loads_the_next_level() {
+    public void Skip_uses_a_skip_and_loads_the_next_level() {
         Run("set Save_score.Bought_SkipLevel 2");
         End("level_failed");
         Run("click Skip_btn");
@@ -103,7 +103,7 @@ public class LevelTests : GameTest {
     [Theory]
     [InlineData(1, true)]
     [InlineData(2, false)]
-    public void L5_Flashback_restores_the_car_and_starts_the_flashback_drive(int gear, bool back) {
+    public void Flashback_restores_the_car_and_starts_the_flashback_drive(int gear, bool back) {
         Run("set Save_score.Bought_FlashBack 2", "set ParkingSpot.HealthAmmount 40", "set UISprite.width 80");
         Run("set Save_score.Tutorial true", "set Save_score.Pause true", "set CarController.GearMode " + gear);
         End("level_failed");
@@ -126,7 +126,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L6_The_limited_offer_starts_an_unpaid_purchase_or_closes() {
+    public void The_limited_offer_starts_an_unpaid_purchase_or_closes() {
         End("level_comp");
         Assert.DoesNotContain("purchase", Run("click LimitedQuit"));
         Assert.False(Shown("NGUI_LimitedOffer"));
@@ -139,7 +139,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L7_After_the_level_its_buttons_load_their_scenes() {
+    public void After_the_level_its_buttons_load_their_scenes() {
         End("level_comp");
         Assert.Contains("scene GameLevel loaded", Run("click replay_btn"));
         End("level_comp");
@@ -183,7 +183,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L8_Reset_and_quit_load_the_loading_scene() {
+    public void Reset_and_quit_load_the_loading_scene() {
         Assert.DoesNotContain("LoadingScene", Run("click reset_btn"));
         Assert.Contains("scene LoadingScene asked for", Run("set level_complete.CanClick true", "click reset_btn"));
         Assert.Equal(4, Pref("LoadSceneNumber"));
@@ -193,7 +193,7 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
-    public void L9_NextLevel_saves_the_next_level_and_loads_the_loading_scene() {
+    public void NextLevel_saves_the_next_level_and_loads_the_loading_scene() {
         Assert.Contains("scene LoadingScene asked for", Run("call NextLevel"));
         Assert.Equal(2, Pref("current_lvl"));
         Assert.Equal(4, Pref("LoadSceneNumber"));

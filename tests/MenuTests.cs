@@ -5,7 +5,7 @@ public class MenuTests : GameTest {
     static float Alpha(GameObject mark) { return mark.GetComponent<UITexture>().color.a; }
 
     [Fact]
-    public void M1_Start_sets_up_the_menu_and_shows_the_house_ads_2_s_later() {
+    public void Start_sets_up_the_menu_and_shows_the_house_ads_2_s_later() {
         Assert.Contains("New save!", started);
         Assert.Equal(1, Pref("current_lvl"));
         Assert.Equal("0", Text("MoneyLabel"));
@@ -33,7 +33,7 @@ public class MenuTests : GameTest {
     }
 
     [Fact]
-    public void M2_QuitNo_closes_the_quit_menu_and_QuitYes_quits() {
+    public void QuitNo_closes_the_quit_menu_and_QuitYes_quits() {
         Run("key Escape", "click QuitNo");
         Assert.False(Shown("QuitMenu"));
         Run("key Escape", "call QuitNo");
@@ -58,7 +58,7 @@ public class MenuTests : GameTest {
     }
 
     [Fact]
-    public void M3_Play_loads_the_loading_scene_or_the_customize_menu() {
+    public void Play_loads_the_loading_scene_or_the_customize_menu() {
         Assert.Contains("scene LoadingScene asked for", Run("click play_btn"));
         Assert.Equal(1, Pref("LoadSceneNumber"));
         Assert.Contains("Loading complete", Run("wait 2"));
@@ -67,14 +67,14 @@ public class MenuTests : GameTest {
     }
 
     [Fact]
-    public void M4_Shop_loads_the_loading_scene_or_the_shop() {
+    public void Shop_loads_the_loading_scene_or_the_shop() {
         Assert.Contains("scene LoadingScene asked for", Run("click Shop_btn"));
         Assert.Equal(6, Pref("LoadSceneNumber"));
         Assert.Contains("scene Shop asked for", Run("call Shop"));
     }
 
     [Fact]
-    public void M5_Settings_opens_with_the_money_shown_and_closes() {
+    public void Settings_opens_with_the_money_shown_and_closes() {
         Script<Save_score>().Money = 70;
         Run("click Settings_Btn");
         Assert.True(Shown("SettingsMenu"));
@@ -89,7 +89,7 @@ public class MenuTests : GameTest {
     }
 
     [Fact]
-    public void M6_Settings_toggles_switch_their_flags_and_marks_only_in_the_settings_menu() {
+    public void Settings_toggles_switch_their_flags_and_marks_only_in_the_settings_menu() {
         menu_script menu = Script<menu_script>();
         Run("click QualityButton");
         Assert.Equal(0, Pref("HighQualityCars"));
@@ -106,7 +106,7 @@ public class MenuTests : GameTest {
     [Theory]
     [InlineData("click Like_btn", "call Like")]
     [InlineData("call Like", "click Like_btn")]
-    public void M7_Like_opens_the_page_each_time_and_pays_100_once(string first, string second) {
+    public void Like_opens_the_page_each_time_and_pays_100_once(string first, string second) {
         Assert.Contains("open URL https://www.facebook.com/ExampleGameStudio", Run(first));
         Assert.Equal(100, Pref("Money"));
         Assert.Contains("open URL https://www.facebook.com/ExampleGameStudio", Run(second));
@@ -116,12 +116,12 @@ public class MenuTests : GameTest {
     [Theory]
     [InlineData("click more_btn")]
     [InlineData("call MoreGames")]
-    public void M8_More_games_opens_the_studios_page(string press) {
+    public void More_games_opens_the_studios_page(string press) {
         Assert.Contains("open URL " + Script<Save_score>().MoreGamesURL, Run(press));
     }
 
     [Fact]
-    public void M9_Sound_switches_all_sound_off_and_on() {
+    public void Sound_switches_all_sound_off_and_on() {
         Run("click sound_btn");
         Assert.Equal(0, AudioListener.volume);
         Run("click sound_btn");
