@@ -88,8 +88,8 @@ public class level_complete : MonoBehaviour {
             LevelFailedScreen.SetActive(true);
             HouseAds.SetActive(true);
             PlayerPrefs.SetInt("PopOpen", 1);
-            GameObject ddd = GameObject.Find("HouseAds");
-            ddd.GetComponent<houseadnew>().StartAds();
+            GameObject Ads = GameObject.Find("HouseAds");
+            Ads.GetComponent<houseadnew>().StartAds();
         }
         if (saves.level_comp) {
             PlayerPrefs.SetInt("PopOpen",1);
@@ -98,14 +98,13 @@ public class level_complete : MonoBehaviour {
             if (saves.current_lvl == 15) {
                 GameCompleteScreen.SetActive(true);
                 HouseAds.SetActive(true);
-                GameObject GG = GameObject.Find("GoogleGamesManager");
-                GG.GetComponent<GoogleScript>().SendScore = true;
-                GG.GetComponent<GoogleScript>().CheckAchievements();
+                GameObject GoogleGames = GameObject.Find("GoogleGamesManager");
+                GoogleGames.GetComponent<GoogleScript>().SendScore = true;
+                GoogleGames.GetComponent<GoogleScript>().CheckAchievements();
             } else {
                     LevelFinishScreen.SetActive(true);
                 HouseAds.SetActive(true);
             }
-            GameObject ddd = GameObject.Find("HouseAds");
         }
         // Clicks are ignored until the score tally finishes or a flashback sets CanClick.
         if (CanClick) {
@@ -154,8 +153,8 @@ public class level_complete : MonoBehaviour {
                             // Usage is counted before the achievement check, so the check sees the
                             // new total.
                             saves.TotalUsedLevelSkip++;
-                            GameObject GG = GameObject.Find("GoogleGamesManager");
-                            GG.GetComponent<GoogleScript>().CheckAchievements();
+                            GameObject GoogleGames = GameObject.Find("GoogleGamesManager");
+                            GoogleGames.GetComponent<GoogleScript>().CheckAchievements();
                             SkipLevel();
                         } else {
                             UIROOT.GetComponent<HUD_CameraScript>().BuySoundSource.PlayOneShot(UIROOT.GetComponent<HUD_CameraScript>().BuySound);
@@ -172,12 +171,12 @@ public class level_complete : MonoBehaviour {
                             // Usage is counted before the achievement check, so the check sees the
                             // new total.
                             saves.TotalUsedFlashback++;
-                            GameObject GG = GameObject.Find("GoogleGamesManager");
-                            GG.GetComponent<GoogleScript>().CheckAchievements();
-                            GameObject xp=GameObject.Find("HouseAds");
+                            GameObject GoogleGames = GameObject.Find("GoogleGamesManager");
+                            GoogleGames.GetComponent<GoogleScript>().CheckAchievements();
+                            GameObject Ads=GameObject.Find("HouseAds");
                             // Clears startadonce before the flashback starts. HouseAds is found
                             // here only while it is active.
-                            xp.GetComponent<houseadnew>().startadonce=false;
+                            Ads.GetComponent<houseadnew>().startadonce=false;
                             ActivateFlashBack();
                         } else {
                             UIROOT.GetComponent<HUD_CameraScript>().BuySoundSource.PlayOneShot(UIROOT.GetComponent<HUD_CameraScript>().BuySound);
@@ -331,16 +330,14 @@ public class level_complete : MonoBehaviour {
         } else {
             if (saves.level_comp || saves.level_failed) {
                 PlayerPrefs.SetInt("PopOpen",1);
-                GameObject Val1 = GameObject.Find("SC_Damage");
-                GameObject Val2 = GameObject.Find("SC_Flashback");
-                GameObject Val3 = GameObject.Find("SC_GameScore");
-                GameObject Val4 = GameObject.Find("SC_Star");
-                GameObject Val5 = GameObject.Find("SC_Total");
+                GameObject GameScoreLabel = GameObject.Find("SC_GameScore");
+                GameObject StarLabel = GameObject.Find("SC_Star");
+                GameObject TotalLabel = GameObject.Find("SC_Total");
 
                 // Before the first tick, this fills the star row with the level's star count, so
                 // it never shows the "0/0" that ResetText left.
                 if (SC_Count == 0)
-                    Val4.GetComponent<UILabel>().text = "0/" + saves.TotalStars.ToString();
+                    StarLabel.GetComponent<UILabel>().text = "0/" + saves.TotalStars.ToString();
 
                 // The tally reveals one row every 0.5 s. Step 1 shows the game score, step 2 the
                 // stars and step 3 the total, so the final total appears about 1.5 s after the
@@ -351,13 +348,13 @@ public class level_complete : MonoBehaviour {
                     SC_Count++;
                     UIROOT.GetComponent<HUD_CameraScript>().POPSoundSource.PlayOneShot(UIROOT.GetComponent<HUD_CameraScript>().POPSound);
                     if (SC_Count == 1) {
-                        Val3.GetComponent<UILabel>().text = saves.current_score.ToString();
+                        GameScoreLabel.GetComponent<UILabel>().text = saves.current_score.ToString();
                         Tot = saves.current_score;
                     }else if (SC_Count == 2) {
                         if(saves.StarsCollected>0)
-                            Val4.GetComponent<UILabel>().text = "" + saves.StarsCollected + "/" + saves.TotalStars + " +" + (saves.StarsCollected * 10) + "%";
+                            StarLabel.GetComponent<UILabel>().text = "" + saves.StarsCollected + "/" + saves.TotalStars + " +" + (saves.StarsCollected * 10) + "%";
                         else
-                            Val4.GetComponent<UILabel>().text = "" + saves.StarsCollected + "/" + saves.TotalStars;
+                            StarLabel.GetComponent<UILabel>().text = "" + saves.StarsCollected + "/" + saves.TotalStars;
                     } else if (SC_Count == 3) {
                         // Stars add 10% each: 3 stars give 1.3, so a score of 250 becomes 325.
                         // CeilToInt rounds any fraction up, so 333 with 1 star (366.3) becomes
@@ -366,7 +363,7 @@ public class level_complete : MonoBehaviour {
                         if(saves.StarsCollected>0)
                             Tot = Tot * TempAdj;
 
-                        Val5.GetComponent<UILabel>().text = "" + Mathf.CeilToInt(Tot);
+                        TotalLabel.GetComponent<UILabel>().text = "" + Mathf.CeilToInt(Tot);
                         saves.current_score = Mathf.CeilToInt(Tot);
 
                         // Saving and paying out happen only on completion. A failed level still
@@ -374,8 +371,8 @@ public class level_complete : MonoBehaviour {
                         if (saves.level_comp) {
                             saves.SaveScores();
                             saves.AddMoney(saves.current_score);
-                            GameObject GG = GameObject.Find("GoogleGamesManager");
-                            GG.GetComponent<GoogleScript>().CheckAchievements();
+                            GameObject GoogleGames = GameObject.Find("GoogleGamesManager");
+                            GoogleGames.GetComponent<GoogleScript>().CheckAchievements();
                         }
                         // Jumping to 5 means no later tick matches a step. Setting CanClick ends
                         // the tally branch and lets clicks through.
@@ -390,20 +387,20 @@ public class level_complete : MonoBehaviour {
     /// This puts the tally back to its first step and blocks clicks until the tally runs again.
     /// </summary>
     public void ResetText(){
-        GameObject Val1 = GameObject.Find("SC_Flashback");
-        GameObject Val2 = GameObject.Find("SC_GameScore");
-        GameObject Val3 = GameObject.Find("SC_Star");
-        GameObject Val4 = GameObject.Find("SC_Total");
+        GameObject FlashbackLabel = GameObject.Find("SC_Flashback");
+        GameObject GameScoreLabel = GameObject.Find("SC_GameScore");
+        GameObject StarLabel = GameObject.Find("SC_Star");
+        GameObject TotalLabel = GameObject.Find("SC_Total");
         // Each label is checked for null because Find returns null when the object is missing or
         // inactive.
-        if (Val1 != null)
-            Val1.GetComponent<UILabel>().text = "No";
-        if (Val2 != null)
-            Val2.GetComponent<UILabel>().text = "0";
-        if (Val3 != null)
-            Val3.GetComponent<UILabel>().text = "0/0";
-        if (Val4 != null)
-            Val4.GetComponent<UILabel>().text = "0";
+        if (FlashbackLabel != null)
+            FlashbackLabel.GetComponent<UILabel>().text = "No";
+        if (GameScoreLabel != null)
+            GameScoreLabel.GetComponent<UILabel>().text = "0";
+        if (StarLabel != null)
+            StarLabel.GetComponent<UILabel>().text = "0/0";
+        if (TotalLabel != null)
+            TotalLabel.GetComponent<UILabel>().text = "0";
         SC_Timer = 0.0f;
         SC_Count = 0;
         CanClick = false;
